@@ -44,7 +44,7 @@ public class WinFormConfigTests : IDisposable
         Assert.False(config.CheckConfigFile());
         Assert.Equal(new string[4], new[] { config.Server, config.LoginUser, config.PassWord, config.DataBase });
 
-        config.Server = "S";
+        Assert.Throws<InvalidOperationException>(() => config.Server = "S");
         Assert.False(File.Exists("Config.xml"));
     }
 }

@@ -41,7 +41,8 @@ namespace Config
             set
             {
                 _server = value;
-                SetXMLValue("Server", _server);
+                if (!SetXMLValue("Server", _server))
+                    throw new InvalidOperationException("Server could not be saved in " + file);
             }
             get
             {
@@ -58,7 +59,8 @@ namespace Config
             set
             {
                 _login = value;
-                SetXMLValue("LoginUser", _login);
+                if (!SetXMLValue("LoginUser", _login))
+                    throw new InvalidOperationException("LoginUser could not be saved in " + file);
             }
             get
             {
@@ -74,7 +76,8 @@ namespace Config
             set
             {
                 _pass = value;
-                SetXMLValue("PassWord", _pass);
+                if (!SetXMLValue("PassWord", _pass))
+                    throw new InvalidOperationException("PassWord could not be saved in " + file);
             }
             get
             {
@@ -90,7 +93,8 @@ namespace Config
             set
             {
                 _db = value;
-                SetXMLValue("DataBase", _db);
+                if (!SetXMLValue("DataBase", _db))
+                    throw new InvalidOperationException("DataBase could not be saved in " + file);
             }
             get
             {
@@ -146,7 +150,7 @@ namespace Config
             {
                 obj.ReadXml(file);
                 // Only an existing first row and column can be changed; otherwise the catch
-                // returns false and the file stays unchanged. The setters ignore this result.
+                // returns false and the file stays unchanged. The setters then throw.
                 DataRow dr = obj.Tables[0].Rows[0];
                 dr.BeginEdit();
                 dr[key] = value;
