@@ -10,7 +10,6 @@ namespace Updater
 	{
 		public static byte[] GetBinaryFormatData(DataSet dsOriginal)
 		{
-			byte[] binaryData = null;
 			// Use a MemoryStream to physically store binary data
 			MemoryStream stream = new MemoryStream();
 			// Create a Binary Formatter to serialize the DataSet
@@ -20,7 +19,7 @@ namespace Updater
 			// Serialize the DataSet to the MemoryStream
 			serializer.Serialize(stream, dsOriginal);
 			// Convert the serialized data to a byte array
-			binaryData = stream.ToArray();
+			byte[] binaryData = stream.ToArray();
 			stream.Close();
 			stream.Dispose();
 			// return the binary data to the caller
@@ -28,8 +27,6 @@ namespace Updater
 		}
 		public static DataSet RetrieveDataSet(byte[] binaryData)
 		{
-			// Variable to hold the deserialized DataSet
-			DataSet ds = null;
 			// Create a Memory stream to read the input data
 			MemoryStream stream = new MemoryStream(binaryData);
 			// Create a Binary Formatter
@@ -37,13 +34,11 @@ namespace Updater
 			// Only allow types a serialized DataSet is made of
 			deserializer.Binder = new DataSetBinder();
 			// Deserialize from the MemoryStream into the DataSet
-			object o = deserializer.Deserialize(stream);
-			ds = (System.Data.DataSet)o;
-			return ds;
+			return (DataSet)deserializer.Deserialize(stream);
 		}
 		public static byte[] getBinaryFile(string filename)
 		{
-			if(System.IO.File.Exists(filename)==false)
+			if(!File.Exists(filename))
 			{
 				return new byte[0];
 			}
@@ -51,23 +46,22 @@ namespace Updater
 			{
 				try
 				{
-					using (System.IO.FileStream f = System.IO.File.OpenRead(filename))
+					using (FileStream f = File.OpenRead(filename))
 					{
-						byte[] binaryfile = ConvertStreamToByteBuffer(f);
-						return binaryfile;
+						return ConvertStreamToByteBuffer(f);
 					}
 				}
 				catch
 				{return new byte[0];}
 			}
 		}
-		private static byte[] ConvertStreamToByteBuffer(System.IO.Stream theStream) 
+		private static byte[] ConvertStreamToByteBuffer(Stream theStream)
 		{
-			int b;	
-			System.IO.MemoryStream tempStream = new System.IO.MemoryStream();	
+			int b;
+			MemoryStream tempStream = new MemoryStream();
 			while((b = theStream.ReadByte()) != -1)
 			{
-				tempStream.WriteByte(((byte)b));
+				tempStream.WriteByte((byte)b);
 			}
 			return tempStream.ToArray();
 		}
