@@ -29,8 +29,7 @@ namespace Config
         /// </summary>
         public bool CheckConfigFile()
         {
-            FileInfo obj = new FileInfo(file);
-            return obj.Exists;
+            return new FileInfo(file).Exists;
         }
 
         /// <summary>
